@@ -111,6 +111,7 @@ namespace norlevio
             //Add pad line
             AddRow(null, null, new RowStyle(SizeType.Absolute, 5));
 
+            int groupWidth = _DoubleLine ? 3 : 2;
             while (q.Count > 0)
             {
                 // The percentage is relative, so all data rows share the leftover height equally.
@@ -121,9 +122,9 @@ namespace norlevio
                     {
                         var row = q.Dequeue();
                         if (row.Left != null)
-                            _Panel.Controls.Add(row.Left, (i * 3) + 1, _Panel.RowCount);
+                            _Panel.Controls.Add(row.Left, (i * groupWidth) + 1, _Panel.RowCount);
                         if (row.Right != null)
-                            _Panel.Controls.Add(row.Right, (i * 3) + 2, _Panel.RowCount);
+                            _Panel.Controls.Add(row.Right, (i * groupWidth) + 2, _Panel.RowCount);
                     }
                 }
                 _Panel.RowCount++;
