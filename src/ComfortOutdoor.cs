@@ -35,6 +35,7 @@ namespace norlevio
         {
             Button button = new Button() { Text = name, Dock = DockStyle.Fill };
             button.Click += click;
+            _Panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33));
             _Panel.Controls.Add(button, column, 2);
         }
 
