@@ -48,9 +48,9 @@ namespace norlevio.Tests
             return writer.ToString();
         }
 
-        private static ComfortOutdoorConfig StoredConfig()
+        private static ComfortOutdoorConfig Read(string path)
         {
-            using (FileStream stream = File.OpenRead("config.xml"))
+            using (FileStream stream = File.OpenRead(path))
             {
                 return (ComfortOutdoorConfig)_Serializer.Deserialize(stream);
             }
@@ -97,10 +97,7 @@ namespace norlevio.Tests
             };
             timer.Start();
             Press("BTNCONFIG");
-            using (FileStream stream = File.OpenRead(Path.Combine(_Folder, "config.xml")))
-            {
-                Assert.Equal(soundLevel, ((ComfortOutdoorConfig)_Serializer.Deserialize(stream)).SoundLevel);
-            }
+            Assert.Equal(soundLevel, Read(Path.Combine(_Folder, "config.xml")).SoundLevel);
         }
 
         [Fact]
@@ -120,7 +117,7 @@ namespace norlevio.Tests
         [InlineData(0)]
         public void DialogKeepsTheStoredConfig(int radarLevel)
         {
-            ComfortOutdoorConfig config = StoredConfig();
+            ComfortOutdoorConfig config = Read("config.xml");
             config.RadarLevel = radarLevel;
             using (EditOutdoorConfig dialog = new EditOutdoorConfig())
             {
