@@ -50,7 +50,7 @@ namespace norlevio.stubs
                 {
                     reply += "version: " + version + "\n";
                 }
-                else if (command == "getfile" && fileName != "" && File.Exists(path))
+                else if (command == "getfile" && File.Exists(path))
                 {
                     reply += "data: " + Convert.ToBase64String(File.ReadAllBytes(path)) + "\n";
                 }
