@@ -41,6 +41,7 @@ namespace norlevio
             AddControl("LBLSHOWTIMEINVALIDCODE", _ShowTimeInvalidCode);
             AddControl("LBLSHOWTIMEDOOROPEN", _ShowTimeDoorOpen);
             AddControl("LBLSHOWTIMECALL", _ShowTimeCall);
+            AddControl("LBLSHOWTIMENOCALL", _ShowTimeNoCall);
             AddControl("LBLSHOWTIMESTARTCALL", _ShowTimeStartCall);
             AddControl("LBLSHOWTIMEOUTINUSE", _ShowTimeInUse);
             AddControl("LBLPADTIMEOUT", _PadTimeOut);
@@ -57,7 +58,7 @@ namespace norlevio
             AddControl("LBLSPECIALCODE", _SpecialCode);
             AddControl("LBLSPECIALCODEFUNCTION", _SpecialCodeFunction);
             AddControl("LBLSHOWLASTCALLED", _ShowLastCalled);
-            AddControl("LBLSHOWTIMENOCALL", _ShowTimeLastCalled);
+            AddControl("LBLSHOWTIMELASTCALLED", _ShowTimeLastCalled);
 
             _Language.Items.Add("Deutsch");
             _Language.Items.Add("English");
@@ -196,6 +197,7 @@ namespace norlevio
                 _SpecialCode.Text = value.SpecialCode;
                 _SpecialCodeFunction.SelectedItem = value.SpecialCodeFunction;
                 _ShowLastCalled.Checked = value.ShowLastCalled;
+                showLastCalledCheckedChanged(null, null);
                 _ShowTimeLastCalled.Value = value.ShowTimeLastCalled / 1000;
             }
         }

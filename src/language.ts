@@ -8,6 +8,7 @@ FRMCONFIG	Outdoor configuration
 LBLSHOWTIMEINVALIDCODE	Show time invalid code (s)
 LBLSHOWTIMEDOOROPEN	Show time door open (s)
 LBLSHOWTIMECALL	Show time call (s)
+LBLSHOWTIMENOCALL	Show time no call (s)
 LBLSHOWTIMESTARTCALL	Show time start call (s)
 LBLSHOWTIMEOUTINUSE	Show time in use (s)
 LBLPADTIMEOUT	Keypad timeout (s)
@@ -24,7 +25,7 @@ LBLRADARLVL	Radar level
 LBLSPECIALCODE	Special code
 LBLSPECIALCODEFUNCTION	Special code function
 LBLSHOWLASTCALLED	Show last called
-LBLSHOWTIMENOCALL	Show time no call (s)
+LBLSHOWTIMELASTCALLED	Show time last called (s)
 BTNOK	OK
 BTNCANCEL	Cancel
 LNG_Deutsch	German

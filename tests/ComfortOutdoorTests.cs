@@ -110,7 +110,8 @@ namespace norlevio.Tests
 
         /// <summary>
         /// Seconds in the dialog are milliseconds in the config, and a radar level of 0 is radar
-        /// off; the enabled radar keeps its stored level rather than the default of 3.
+        /// off; the enabled radar keeps its stored level rather than the default of 3. The editor
+        /// beside the no-call label edits the no-call time.
         /// </summary>
         [Theory]
         [InlineData(7)]
@@ -119,10 +120,15 @@ namespace norlevio.Tests
         {
             ComfortOutdoorConfig config = Read("config.xml");
             config.RadarLevel = radarLevel;
+            Language.Load("missing.ts");
             using (EditOutdoorConfig dialog = new EditOutdoorConfig())
             {
                 dialog.Config = config;
                 Assert.Equal(Xml(config), Xml(dialog.Config));
+                Label label = All(dialog).OfType<Label>().Single(l => l.Text == "LBLSHOWTIMENOCALL");
+                TableLayoutPanel panel = (TableLayoutPanel)label.Parent;
+                ((NumericUpDown)panel.GetControlFromPosition(panel.GetColumn(label) + 1, panel.GetRow(label))).Value = 4;
+                Assert.Equal(4000, dialog.Config.ShowTimeNoCall);
             }
         }
 
